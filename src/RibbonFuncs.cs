@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using Teigha.DatabaseServices;
-using Teigha.Geometry;
-
 using Teigha.ApplicationServices.Core;
 using Teigha.Ribbon;
-using Teigha.Windows;
 
 namespace WeldaVia.Ribbon
 {
