@@ -24,7 +24,7 @@ Print("GetRibbonControl: " + (RibbonFuncs.GetRibbonControl() == null ? "null" : 
 var titles = RibbonFuncs.GetRibbonTabTitles();
 Print("GetRibbonTabTitles: " + (titles == null ? "null" : string.Join(", ", titles)));
 string sName = titles?.Count > 0 ? titles[0] : "Start";
-Print("GetRibbonTab(" + sName + "): " + (RibbonFuncs.GetRibbonTab(sName)?.Name ?? "null"));
+Print("GetRibbonTab(" + sName + "): " + (RibbonFuncs.GetRibbonTab(sName) is RibbonTab tab ? tab.Name + "=" + tab.Title : "null"));
 Print("IsRibbonVisible(" + sName + "): " + RibbonFuncs.IsRibbonVisible(sName));
 bool bFound = RibbonFuncs.GetRibbon(sName, out ulong iNum);
 Print("GetRibbon(" + sName + "): " + bFound + ", Nummer " + iNum);

@@ -24,6 +24,17 @@ namespace WeldaVia.Ribbon.Tests
     }
 
     /// <summary>
+    /// Ribbon mit einem Tab setzen und diesen anmelden
+    /// </summary>
+    private static RibbonTab RegisteredTab(out ulong iNum)
+    {
+      var tab = new RibbonTab { Name = "Start", Title = "Start" };
+      SetRibbon(tab);
+      RibbonFuncs.GetRibbon("Start", out iNum);
+      return tab;
+    }
+
+    /// <summary>
     /// Was die Aktion in die Befehlszeile schreibt
     /// </summary>
     private static string CommandLine(Action action)
@@ -127,9 +138,7 @@ namespace WeldaVia.Ribbon.Tests
     [Fact]
     public void SetRibbonVisible_HidesAndShowsByNumber()
     {
-      var tab = new RibbonTab { Name = "Start", Title = "Start" };
-      SetRibbon(tab);
-      RibbonFuncs.GetRibbon("Start", out ulong iNum);
+      RibbonTab tab = RegisteredTab(out ulong iNum);
 
       RibbonFuncs.SetRibbonVisible(iNum, false);
       Assert.False(tab.IsVisible);
@@ -141,9 +150,7 @@ namespace WeldaVia.Ribbon.Tests
     [Fact]
     public void SetRibbonEnabled_DisablesAndEnablesByNumber()
     {
-      var tab = new RibbonTab { Name = "Start", Title = "Start" };
-      SetRibbon(tab);
-      RibbonFuncs.GetRibbon("Start", out ulong iNum);
+      RibbonTab tab = RegisteredTab(out ulong iNum);
 
       RibbonFuncs.SetRibbonEnabled(iNum, false);
       Assert.False(tab.IsEnabled);
@@ -155,9 +162,7 @@ namespace WeldaVia.Ribbon.Tests
     [Fact]
     public void SetRibbonActive_ActivatesByNumber()
     {
-      var tab = new RibbonTab { Name = "Start", Title = "Start" };
-      SetRibbon(tab);
-      RibbonFuncs.GetRibbon("Start", out ulong iNum);
+      RibbonTab tab = RegisteredTab(out ulong iNum);
 
       Assert.False(RibbonFuncs.IsRibbonActive(iNum));
       RibbonFuncs.SetRibbonActive(iNum);
