@@ -73,12 +73,12 @@ namespace WeldaVia.Ribbon
       try
       {
         //unsichtbare Ribbons merken
-        foreach (RibbonTab tabName in ribbonControl.Tabs) {
-          if (!tabName.IsVisible) {
-            string sName = tabName.Name;
+        foreach (RibbonTab tab in ribbonControl.Tabs) {
+          if (!tab.IsVisible) {
+            string sName = tab.Name;
             // Tabs without a name are keyed by their title. EndRibbonLockInvisible must use the
             // same fallback, or its lookups would miss.
-            if (string.IsNullOrEmpty(sName)) sName = tabName.Title;
+            if (string.IsNullOrEmpty(sName)) sName = tab.Title;
             if (!string.IsNullOrEmpty(sName))
               aRibbons.Add(sName);
           }
@@ -101,15 +101,15 @@ namespace WeldaVia.Ribbon
       if (ribbonControl == null) return;
       try
       {
-        foreach (RibbonTab tabName in ribbonControl.Tabs) {
-        string sName = tabName.Name;
-        if (string.IsNullOrEmpty(sName)) sName = tabName.Title;
+        foreach (RibbonTab tab in ribbonControl.Tabs) {
+        string sName = tab.Name;
+        if (string.IsNullOrEmpty(sName)) sName = tab.Title;
         if (!string.IsNullOrEmpty(sName))
         {
           // This only hides tabs recorded as invisible at Begin. Other tabs are left alone, and no
           // tab is ever made visible here.
-          if (aRibbons.Contains(sName) && tabName.IsVisible)
-            tabName.IsVisible = false;
+          if (aRibbons.Contains(sName) && tab.IsVisible)
+            tab.IsVisible = false;
         }
         }
       }
