@@ -295,7 +295,7 @@ namespace WeldaVia.Ribbon
     /// <summary>
     /// Aktivierung eines Einzelribbons zu setzen.
     /// </summary>
-    public static void SetRibbonEnabled(ulong iId, bool bVisible)
+    public static void SetRibbonEnabled(ulong iId, bool bEnabled)
     {
       if (GetRibbonControl() == null) return;
       if (!_ribbonNums.TryGetValue(iId, out string sName)) return;
@@ -304,13 +304,12 @@ namespace WeldaVia.Ribbon
 
       try
       {
-        // Here bVisible is the requested enabled state, not visibility.
-        if (tab.IsEnabled != bVisible) tab.IsEnabled = bVisible;
+        if (tab.IsEnabled != bEnabled) tab.IsEnabled = bEnabled;
       }
       catch (Exception)
       {
         string sWhat = "aktiviert";
-        if (!bVisible) sWhat = "deaktiviert";
+        if (!bEnabled) sWhat = "deaktiviert";
         ShowMess("zenmezoTools Ribbon " + sName + ": konnte nicht " + sWhat + " werden.");
       }
     }
