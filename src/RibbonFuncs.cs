@@ -36,9 +36,8 @@ namespace WeldaVia.Ribbon
     {
       string sMess = "NETlib Log: " + mess;
       var ed = Application.DocumentManager.MdiActiveDocument.Editor;
-      var s = "\n";
       // The newline is written first so the message starts on its own command line row.
-      ed.WriteMessage(s);
+      ed.WriteMessage("\n");
       ed.WriteMessage(sMess);
     }
     /// <summary>
