@@ -16,7 +16,7 @@ namespace WeldaVia.Ribbon
     /// <summary>
     /// Nächste freie Ribbon-Nummer
     /// </summary>
-    private static ulong iCurIndex = 1;
+    private static ulong iNextNum = 1;
     /// <summary>
     /// Dictionary für die Zuordnung von Ribbon-Nummer zu Ribbon-Name
     /// </summary>
@@ -196,9 +196,9 @@ namespace WeldaVia.Ribbon
         RibbonTab tab = GetRibbonTab(sName);
         if (tab == null) //unbekannt im aktuellen AutoCAD, Reziprokes dazu löschen
         {
-          // Numbers are never reused. Removing a mapping leaves iCurIndex unchanged, so a name
+          // Numbers are never reused. Removing a mapping leaves iNextNum unchanged, so a name
           // seen again later gets a new, higher number.
-          for (ulong i = 0; i < iCurIndex; i++)
+          for (ulong i = 0; i < iNextNum; i++)
           {
             if (_ribbonNums.TryGetValue(i, out string key))
             {
@@ -212,13 +212,13 @@ namespace WeldaVia.Ribbon
           return bResult;
         }
 
-        // This stops before iCurIndex++ could wrap to 0, so ulong.MaxValue itself is never handed
+        // This stops before iNextNum++ could wrap to 0, so ulong.MaxValue itself is never handed
         // out and the call fails with iNum 0.
-        if (iCurIndex == ulong.MaxValue) return bResult; //keine freien Nummern
+        if (iNextNum == ulong.MaxValue) return bResult; //keine freien Nummern
 
         //Ribbon ist im aktuellen User-AutoCAD bekannt, zugriff definieren
         //existiert bereits eine Definition?
-        for (ulong i = 0; i < iCurIndex; i++)
+        for (ulong i = 0; i < iNextNum; i++)
         {
           if (_ribbonNums.TryGetValue(i, out string key))
           {
@@ -231,9 +231,9 @@ namespace WeldaVia.Ribbon
           }
         }
         //Zuordnung def in 1. freie Nummer eintragen
-        _ribbonNums.Add(iCurIndex, sName);
-        iNum = iCurIndex;
-        iCurIndex++;
+        _ribbonNums.Add(iNextNum, sName);
+        iNum = iNextNum;
+        iNextNum++;
         bResult = true;
       }
       catch (Exception)
